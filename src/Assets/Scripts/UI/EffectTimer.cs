@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class EffectTimer : MonoBehaviour {
+	
+	void OnEnable () 
+	{
+		Invoke("disableSelf",3);
+	}
+	
+	void disableSelf()
+	{
+		gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,43 @@
+public enum MusicType
+{
+    menumusic,
+    combo3,
+    combo6
+}
+public enum SoundType
+{
+    banker,
+    btstart,
+    chipanimation,
+    countdowntimer,
+    deal,
+    havebull,
+    lost,
+    selectpoker,
+    showpoker,
+    start,
+    wager,
+    win,
+    combo1win,
+    combofail,
+    bthavebull,
+    btnonull,
+    newRound,
+    newSubRound,
+    spcard,
+    getstar,
+    btselect,
+    btplay,
+    btconfirm,
+    btcansel,
+    thunder,
+    winSlam
+}
+public enum TypeBonus
+{
+    Money,
+    Yuanbao,
+    Tip,
+    Exp,
+    Beauty
+}
