@@ -41,3 +41,17 @@ public enum TypeBonus
     Exp,
     Beauty
 }
+public enum TextType
+{
+    help0 = 0,
+    inplaybullerr1 = 4,
+    beautycost = 5,
+    beautybuyphoto = 6,
+    queryquit = 7,
+    shopapple1 = 8,
+    shopapple2 = 9,
+    shopapple3 = 10,
+    shopapple4 = 11,
+    shopbuy = 12,
+    shopbuytip = 13
+}

@@ -110,7 +110,7 @@ public class Bt_Inplay : MonoBehaviour {
 			break;
 		case Function.BullNull:
 			SoundManager.GetIns().PlaySound(SoundType.btnonull);
-			if((GameManager.GetIns().Manager.m_players[0] as BCplayer).CardResult!=CardStyle.Bull)
+			if((GameManager.GetIns().Manager.m_players[0] as BCplayer).CardResult!=BCplayer.BullResult.Bull0)
 			{
 				GameManager.GetIns().ShowSelectFrame(Bt_FrameSelect.EType.SelBullNull,GameManager.GetIns().GetTextData(TextType.inplaybullerr1));
 			}
@@ -122,7 +122,7 @@ public class Bt_Inplay : MonoBehaviour {
 			break;
 		case Function.BullShow:
 			SoundManager.GetIns().PlaySound(SoundType.bthavebull);
-			if((GameManager.GetIns().Manager.PopCardsCount==0 && UserData.PreCheckBull>(BCplayer.ECardBront._10)) || (GameManager.GetIns().Manager.m_players[0] as BCplayer).CheckPlayerCard())
+			if((GameManager.GetIns().Manager.PopCardsCount==0 && UserData.PreCheckBull>(BCplayer.BullResult.Bull10)) || (GameManager.GetIns().Manager.m_players[0] as BCplayer).CheckPlayerCard())
 			{
 				UserData.PlayerBullCtrl=BCplayer.PlayerCtrl.Yes;
 				GameManager.GetIns().Manager.m_UIbull.FindChild("Show").GetComponent<EffectBling>().enabled=false;

@@ -309,7 +309,7 @@ public abstract class ManagerBase : MonoBehaviour
 			this.m_UIresult.FindChild("ctitle").GetComponent<UISprite>().spriteName = "js1_title2";
 			this.m_UIresult.FindChild("cbg").GetComponent<UISprite>().spriteName = "js_beijing2";
 			beilv = UserData.CurPlayerMax;
-			if (UserData.GameStyle >= GameStyle.Beauty)
+			if (UserData.GameStyle >= GameStyleDataAsset.Style.Combo1)
 			{
 				isnormal = false;
 			}
@@ -443,7 +443,7 @@ public abstract class ManagerBase : MonoBehaviour
 		}
 		else
 		{
-			GameManager.GetIns().ShowSelectFrame(Bt_FrameSelect.EType.Xueliyu_FiveYuanBuyYuanBaoAndChangeCard, GameManager.GetIns().GetTextData(75, new object[0]));
+			GameManager.GetIns().ShowSelectFrame(Bt_FrameSelect.EType.Milavia_FiveYuanBuyYuanBaoAndChangeCard, GameManager.GetIns().GetTextData(75, new object[0]));
 			yield return new WaitForSeconds(0f);
 		}
 		yield break;

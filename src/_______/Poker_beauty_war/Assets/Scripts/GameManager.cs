@@ -305,6 +305,11 @@ public class GameManager : MonoBehaviour
 		return value;
 	}
 
+	public string GetTextData(TextType type, params object[] paramlist)
+	{
+		return GetTextData((int)type, paramlist);
+	}
+
 	public LevelDataAsset.data GetLevelData(int lv)
 	{
 		return m_leveldata.m_data[lv];
