@@ -98,7 +98,6 @@ public class Bt_FrameSelect : MonoBehaviour
 			case EType.ContinueGameByShop:
 				
 				GameManager.GetIns().ShowSelectFrame(EType.Milavia_TwoYuanContinue , GameManager.GetIns().GetTextData(67));
-				transform.parent.gameObject.SetActive(false);
 				break;
 			case EType.SelBullNull:
 				UserData.PlayerBullCtrl = BCplayer.PlayerCtrl.No;
