@@ -143,7 +143,7 @@ public class Bt_FrameSelect : MonoBehaviour
 				if(yuanbao >= 0)
 				{
 					BC_Saver.setYuanbao(yuanbao);
-					BC_Saver.setCardTip(UserData.ChargeBuyer);
+					BC_Saver.setCardTip(BC_Saver.getCardTip() + UserData.ChargeBuyer);
 					transform.parent.gameObject.SetActive(false);
 					GameManager.GetIns().ShopSuccess(true, EType.SucessBuyTip);
 				}
