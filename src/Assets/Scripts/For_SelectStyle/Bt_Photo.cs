@@ -18,7 +18,7 @@ public class Bt_Photo : MonoBehaviour {
 	void OnGUI ()
 	{
 		Event e = Event.current;
-		if(e.isKey && e.keyCode==KeyCode.Escape)
+		if(e.isKey && e.keyCode==KeyCode.Escape && m_func==Function.Quit)
 		{
 			transform.parent.gameObject.SetActive(false);
 		}
