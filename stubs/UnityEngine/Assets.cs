@@ -66,6 +66,5 @@ namespace UnityEngine
 	public class AndroidJavaClass : AndroidJavaObject
 	{
 		public AndroidJavaClass(string className) { }
-		public AndroidJavaClass() { }
 	}
 }

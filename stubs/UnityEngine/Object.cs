@@ -60,7 +60,6 @@ namespace UnityEngine
 		internal bool m_active = true, m_asset, m_keep;
 		readonly Transform m_transform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
