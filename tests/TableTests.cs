@@ -211,4 +211,60 @@ public class TableTests : GameTest
 		}
 		NoErrors();
 	}
+
+	[Fact]
+	public void BeatenBeautiesLeaveWithTheirBonusAndTheLastOneWinsTheTable()
+	{
+		Table(GameStyleDataAsset.Style.Normal1);
+		int expected = 2000 + 500;
+		for (int i = 1; i < UserData.PlayerAmount; i++)
+		{
+			foreach (BonusData.Data d in GameManager.GetIns().GetBounsData(Player(i).BounsID).m_bonus.m_list)
+				if (d.m_typeBouns == TypeBonus.Money) expected += d.m_val;
+			Player(i).Money = 0;
+		}
+		expected += GameManager.GetIns().GetGameStyleData(GameStyleDataAsset.Style.Normal1).m_bonusC9.m_list[0].m_val * UserData.CurPlayerMax;
+		Manager.StartCoroutine(Manager.EnterState(ManagerBase.State.ResultProcess));
+		Engine.Run(4);
+		Assert.Equal("js1_title1", Get<UISprite>("Table/result/ctitle").spriteName);
+		Engine.Run(30);
+		Assert.Equal("select", Application.loadedLevelName);
+		Assert.Equal(expected, BC_Saver.getMoney());
+		NoErrors();
+	}
+
+	[Fact]
+	public void ChangeCardHintAndGivingUpABull()
+	{
+		UnityEngine.Random.seed = 1;
+		Table(GameStyleDataAsset.Style.Normal2);
+		Tap("Table/startup/start");
+		RunUntil(ManagerBase.State.Banker);
+		Tap("Table/banker/BankerYes");
+		RunUntil(ManagerBase.State.ChangeCard);
+		Assert.Equal("1", Text("Table/changeCard/tip/need"));
+		BCcard spare = Commands.Find("Table/poker").transform.GetChild(UserData.PlayerAmount * 5).GetComponent<BCcard>();
+		Tap("Table/changeCard/ChangeCardYes");
+		Assert.Equal(4, BC_Saver.getYuanbao());
+		Assert.Contains(spare, OwnCards());
+		RunUntil(ManagerBase.State.Inplay);
+		Tap("Table/bull/BullHint");
+		Assert.Equal(9, BC_Saver.getCardTip());
+		Assert.Equal("9", Manager.m_playerTip.text);
+		Assert.Equal(3, Manager.PopCardsCount);
+		Tap("Table/bull/BullNull");
+		Assert.Equal(Bt_FrameSelect.EType.SelBullNull, UserData.CurSelectFunc);
+		Tap("Table/frame/BT_YES");
+		RunUntil(ManagerBase.State.ResultShow);
+		Assert.Equal(BCplayer.BullResult.Bull0, Player(0).CardResult);
+
+		BC_Saver.setYuanbao(0);
+		RunUntil(ManagerBase.State.ChangeCard);
+		Tap("Table/changeCard/ChangeCardYes");
+		Assert.Equal(Bt_FrameSelect.EType.Milavia_FiveYuanBuyYuanBaoAndChangeCard, UserData.CurSelectFunc);
+		Tap("Table/frame/BT_YES");
+		Assert.True(Logged("store: unpaid"));
+		Assert.Equal(0, BC_Saver.getYuanbao());
+		NoErrors();
+	}
 }
