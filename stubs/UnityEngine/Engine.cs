@@ -164,12 +164,11 @@ namespace UnityEngine
 			go.m_destroyed = true;
 		}
 
-		// Resumes a coroutine whose wait is over: null waits a frame, WaitForSeconds scaled time, a Coroutine its end.
+		// Resumes a coroutine whose wait is over: null waits a frame, WaitForSeconds that much scaled time.
 		internal static void Step(Coroutine co)
 		{
 			if (co.m_done) return;
 			if (co.m_owner.m_destroyed || !co.m_owner.gameObject.activeInHierarchy) { co.m_done = true; return; }
-			if (co.m_waitFor != null && !co.m_waitFor.m_done) return;
 			if (co.m_frame >= s_frame || s_time + 1e-4 < co.m_until) return;
 			bool more;
 			try { more = co.m_routine.MoveNext(); }
@@ -178,7 +177,6 @@ namespace UnityEngine
 			object y = co.m_routine.Current;
 			co.m_frame = s_frame;
 			co.m_until = y is WaitForSeconds ? s_time + ((WaitForSeconds)y).m_seconds : 0;
-			co.m_waitFor = y as Coroutine;
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name)

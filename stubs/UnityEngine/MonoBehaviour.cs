@@ -72,7 +72,6 @@ namespace UnityEngine
 		internal bool m_done;
 		internal int m_frame = -1;
 		internal double m_until;
-		internal Coroutine m_waitFor;
 	}
 
 	public sealed class WaitForSeconds

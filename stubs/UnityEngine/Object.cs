@@ -148,7 +148,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : class { return m_gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
 		public Animation animation { get { return m_gameObject.animation; } }
-		public void SendMessage(string methodName, object value = null) { m_gameObject.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
