@@ -134,11 +134,21 @@ public class SelectTests : GameTest
 		NoErrors();
 	}
 
-	// Job 7
-	[Fact]
-	public void Shop_sells_gold_and_hints_for_yuanbao()
+	// Job 7, also after a normal table, whose shop handler must be gone
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void Shop_sells_gold_and_hints_for_yuanbao(bool afterTable)
 	{
 		Load("select");
+		if (afterTable)
+		{
+			Tap("Select/game/Game1");
+			Engine.Run(0.5f);
+			Tap("Table/Setup");
+			Tap("Table/menu/Quit");
+			Engine.Run(0.5f);
+		}
 		Tap("Select/menu/Shop");
 		Tap("Select/shop/GameBuy1");
 		Tap("Select/frame/BT_YES");

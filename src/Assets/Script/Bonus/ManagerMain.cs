@@ -71,6 +71,11 @@ public class ManagerMain : ManagerBase
       
     }
 
+    void OnDestroy()
+    {
+        GameManager.GetIns().OnShopSuccess -= new GameManager.EventHandler(OnShopSucess);
+    }
+
     IEnumerator Start()
     {      
         GameManager.GetIns().SetBS(m_bs);      
