@@ -258,12 +258,13 @@ public class SelectTests : GameTest
 		NoErrors();
 	}
 
-	// Rules: CanEnterGame's gates, the first-run save, the store's answer
+	// Rules: CanEnterGame's gates (a paid level unlock lets the player in), the first-run save, the store's answer
 	[Theory]
-	[InlineData("Select/game/Game2", 2000, 5, "Level 2 needed. Pay 1 yuan to unlock?", null, "purchase 解锁亚洲精英 100")]
-	[InlineData("Select/game/Game1", 499, 5, "You need 500 gold to enter.", "Pay 1 yuan for an entry ticket?", "purchase 普通比赛入场卷 100")]
-	[InlineData("Select/game/Game4 Select/combo/btStart", 2000, 1, "You need 2 yuanbao.", "Pay 1 yuan for an entry ticket?", "purchase 连胜挑战赛入场卷 100")]
-	public void CanEnterGame_gates_send_the_player_to_the_store(string buttons, int gold, int yuanbao, string refusal, string offer, string purchase)
+	[InlineData("Select/game/Game2", 2000, 5, "Level 2 needed. Pay 1 yuan to unlock?", null, "purchase 解锁亚洲精英 100", false)]
+	[InlineData("Select/game/Game2", 5000, 5, "Level 2 needed. Pay 1 yuan to unlock?", null, "purchase 解锁亚洲精英 100", true)]
+	[InlineData("Select/game/Game1", 499, 5, "You need 500 gold to enter.", "Pay 1 yuan for an entry ticket?", "purchase 普通比赛入场卷 100", false)]
+	[InlineData("Select/game/Game4 Select/combo/btStart", 2000, 1, "You need 2 yuanbao.", "Pay 1 yuan for an entry ticket?", "purchase 连胜挑战赛入场卷 100", false)]
+	public void CanEnterGame_gates_send_the_player_to_the_store(string buttons, int gold, int yuanbao, string refusal, string offer, string purchase, bool paid)
 	{
 		SelectWith(() => { BC_Saver.setMoney(gold); BC_Saver.setYuanbao(yuanbao); });
 		foreach (string b in buttons.Split(' ')) Tap(b);
@@ -275,9 +276,11 @@ public class SelectTests : GameTest
 			Tap("Select/frame/BT_YES");
 		}
 		Assert.True(Logged(purchase) && Logged("store: unpaid"));
-		Assert.Equal(new[] { gold, yuanbao }, new[] { BC_Saver.getMoney(), BC_Saver.getYuanbao() });
+		if (paid) GameManager.GetIns().onSuccess("paid");
+		int entry = paid ? GameManager.GetIns().GetGameStyleData(UserData.GameStyle).m_imoneyInitMax : 0;
+		Assert.Equal(new[] { gold - entry, yuanbao }, new[] { BC_Saver.getMoney(), BC_Saver.getYuanbao() });
 		Engine.Run(1);
-		Assert.Equal("select", Application.loadedLevelName);
+		Assert.Equal(paid ? "playcommon" : "select", Application.loadedLevelName);
 		NoErrors();
 	}
 

@@ -343,13 +343,15 @@ public class GameManager : MonoBehaviour
 	{
 		GameStyleDataAsset.Data gameStyleData = GetGameStyleData(gameStyle);
 		UserData.GameStyle = gameStyle;
+		bool bought = (gameStyle == GameStyleDataAsset.Style.Normal2 && BC_Saver.getNoGame2Limit() > 0) || (gameStyle == GameStyleDataAsset.Style.Normal3 && BC_Saver.getNoGame3Limit() > 0)
+			|| (gameStyle == GameStyleDataAsset.Style.Combo2 && BC_Saver.getNoCmoboGame2Limit() > 0) || (gameStyle == GameStyleDataAsset.Style.Combo3 && BC_Saver.getNoCmoboGame3Limit() > 0);
 
 		switch(gameStyle)
 		{
 		case GameStyleDataAsset.Style.Normal1:
 		case GameStyleDataAsset.Style.Normal2:
 		case GameStyleDataAsset.Style.Normal3:
-			if(BC_Saver.getLevel() < gameStyleData.m_requireLevel)
+			if(!bought && BC_Saver.getLevel() < gameStyleData.m_requireLevel)
 			{
 				ShowSelectFrame(Bt_FrameSelect.EType.UnlockLevelLimit,GetTextData(74,gameStyleData.m_requireLevel.ToString(),"1"));
 			}
@@ -371,7 +373,7 @@ public class GameManager : MonoBehaviour
 		case GameStyleDataAsset.Style.Combo1:
 		case GameStyleDataAsset.Style.Combo2:
 		case GameStyleDataAsset.Style.Combo3:
-			if(BC_Saver.getLevel() < gameStyleData.m_requireLevel)
+			if(!bought && BC_Saver.getLevel() < gameStyleData.m_requireLevel)
 			{
 				ShowSelectFrame(Bt_FrameSelect.EType.UnlockLevelLimit,GetTextData(74,gameStyleData.m_requireLevel.ToString(),"1"));
 			}
