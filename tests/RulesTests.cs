@@ -1,7 +1,8 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules the table jobs rest on: hand evaluation, popping cards, comparing to the banker, the bonus and its level-up.
+// The rules the table jobs rest on: hand evaluation, popping cards, comparing to the banker, the bonus, its level-up and its stars.
 public class RulesTests : GameTest
 {
 	static ManagerBase Manager { get { return GameManager.GetIns().Manager; } }
@@ -103,6 +104,9 @@ public class RulesTests : GameTest
 		Manager.StartCoroutine(Manager.ShowBonusResult(ManagerBase.ResultType.ComboBonus, bonus));
 		Assert.Equal(2, BC_Saver.getLevel());
 		Assert.Equal(1, BC_Saver.getExp());
+		Engine.Run(5);
+		Transform normal = Manager.m_UIresult.FindChild("normal");
+		Assert.Equal(GameManager.GetIns().GetLevelData(2).m_count, Enumerable.Range(0, normal.childCount).Count(i => normal.GetChild(i).name.StartsWith("star")));
 		NoErrors();
 	}
 }

@@ -386,7 +386,7 @@ public abstract class ManagerBase : MonoBehaviour
 				{
 					transform = ((GameObject)UnityEngine.Object.Instantiate(star)).transform;
 					transform.name = "star" + k;
-					transform.parent = this.m_UIresult;
+					transform.parent = this.m_UIresult.FindChild("normal");
 					transform.localPosition = new Vector3((float)(k * 30 - 30), -100f, -5f);
 				}
 				transform.GetComponent<UISprite>().spriteName = "dt_star" + ((curres <= k) ? 0 : ld.m_levelOdds);
