@@ -175,7 +175,7 @@ public class TableTests : GameTest
 		Assert.Equal(2, UserData.PlayerAmount);
 		RunUntil(ManagerBase.State.ChangeCard);
 		Assert.Equal(5, OwnCards().Count);
-		Tap("Table/changeCard/ChangeCardNo");
+		Tap("Table/changeCard/ChangeCardYes");
 		RunUntil(ManagerBase.State.Inplay);
 		Tap("Table/bull/BullNull");
 		RunUntil(ManagerBase.State.ResultShow);
@@ -185,6 +185,8 @@ public class TableTests : GameTest
 		Assert.Equal(streak == 1, Active("Table/combo/c1"));
 		RunUntil(ManagerBase.State.Deal);
 		Assert.Equal(2, Manager.AutoStartCount);
+		RunUntil(ManagerBase.State.ChangeCard);
+		Assert.Equal(5, OwnCards().Count);
 		NoErrors();
 	}
 
@@ -260,6 +262,7 @@ public class TableTests : GameTest
 
 		BC_Saver.setYuanbao(0);
 		RunUntil(ManagerBase.State.ChangeCard);
+		Assert.Equal(5, OwnCards().Count);
 		Tap("Table/changeCard/ChangeCardYes");
 		Assert.Equal(Bt_FrameSelect.EType.Milavia_FiveYuanBuyYuanBaoAndChangeCard, UserData.CurSelectFunc);
 		Tap("Table/frame/BT_YES");

@@ -157,6 +157,7 @@ public class ManagerMain : ManagerBase
                     (m_pokers[i] as BCcard).transform.localScale = new Vector3(0.75f, 0.75f, 0.75f);
                     (m_pokers[i] as BCcard).transform.eulerAngles = new Vector3(0.0f, 180.0f, 47.0f);
                     ((m_pokers[i] as BCcard).transform.FindChild("bg")).GetComponent<UISprite>().color =new Color(1,1,1,0.5f);
+                    (m_pokers[i] as BCcard).CanSel = false;
                 }
                 for (int i = 0; i < 100; i++)
                 {

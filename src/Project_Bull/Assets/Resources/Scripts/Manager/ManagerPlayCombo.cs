@@ -92,6 +92,7 @@ public class ManagerPlayCombo : ManagerBase {
                         ((BCcard)m_pokers[i]).transform.localScale = new Vector3(0.75f, 0.75f, 0.75f);
                         ((BCcard)m_pokers[i]).transform.eulerAngles = new Vector3(0, 180, 47);
                         ((BCcard)m_pokers[i]).transform.FindChild("bg").GetComponent<UISprite>().color = new Color(1, 1, 1, 0.5f);
+                        ((BCcard)m_pokers[i]).CanSel = false;
                     }
 
                     //打乱卡组
