@@ -263,6 +263,7 @@ public class TableTests : GameTest
 		BC_Saver.setYuanbao(0);
 		RunUntil(ManagerBase.State.ChangeCard);
 		Assert.Equal(5, OwnCards().Count);
+		Assert.Equal(new[] { 1, 10 }, new[] { UserData.CurBanker, Player(0).BetMoney });
 		Tap("Table/changeCard/ChangeCardYes");
 		Assert.Equal(Bt_FrameSelect.EType.Milavia_FiveYuanBuyYuanBaoAndChangeCard, UserData.CurSelectFunc);
 		Tap("Table/frame/BT_YES");

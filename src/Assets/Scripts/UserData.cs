@@ -25,7 +25,7 @@ public static class UserData
 	public static int							BankerWantedAmount = 0;
 	public static int							CurBankerGetMoney = 0;
 	public static BCplayer.BullResult			PreCheckBull = BCplayer.BullResult.Bull0;
-	public static int							CurWager = 0;
+	public static int							CurWager = 10;
 
 	// frames and panels
 	public static Bt_FrameSelect.EType			CurSelectFunc = Bt_FrameSelect.EType.Back;
