@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
 using UnityEngine;
 
 public static class Program
@@ -48,7 +50,7 @@ public static class Commands
 			case "tap": return Tap(arg);
 			case "wait":
 				if (!Number(arg, out f)) return "wait needs a number of seconds";
-				Engine.Run(f);
+				Wait(f);
 				return "";
 			case "key":
 				KeyCode k;
@@ -70,6 +72,17 @@ public static class Commands
 				UnityEngine.Random.seed = n;
 				return "";
 			default: return "unknown command: " + command + " (tap, wait, key, slide, show, seed)";
+		}
+	}
+
+	// Runs that much game time a frame at a time, each frame when the clock reaches it, so game time keeps in step with the clock as in Unity.
+	static void Wait(float seconds)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		for (int i = 1; i <= Math.Round(seconds / 0.1f) && !Engine.Quit; i++)
+		{
+			Thread.Sleep(Math.Max(0, i * 100 - (int)clock.ElapsedMilliseconds));
+			Engine.Frame();
 		}
 	}
 

@@ -81,7 +81,7 @@ public static class Scenes
 		Ls(m.m_UIBeauty, "name", "des", "other");
 		B(m.m_UIBeauty, Sel.Back);
 		m.m_UIHelp = N(r, "help");
-		L(m.m_UIHelp, "Label");
+		L(m.m_UIHelp, "Label").text = GameManager.GetIns().GetTextData((int)TextType.help0 + UserData.CurHelpPageIndex);
 		Bs(m.m_UIHelp, Bt_Help.Function.Pre, Bt_Help.Function.Next, Bt_Help.Function.Back, Bt_Help.Function.DorvaRix, Bt_Help.Function.Forum);
 		m.m_UISetup = Sliders(N(r, "setup"), r.gameObject);
 		B(m.m_UISetup, Sel.Back);
@@ -157,7 +157,7 @@ public static class Scenes
 			Off(N(p, "moneyChange", typeof(UILabel), typeof(EffectTimer)));
 			L(p, "money"); S(p, "icon");
 			if (i == 0) continue;
-			Ls(Off(N(p, "info")), "money", "yuanbao", "tip", "exp", "name");
+			Ls(Off(N(p, "info", typeof(EffectTimer))), "money", "yuanbao", "tip", "exp", "name");
 			B(p, In.NpcInfo);
 		}
 	}

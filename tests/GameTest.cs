@@ -28,8 +28,10 @@ public abstract class GameTest
 		return (Action)m.CreateDelegate(typeof(Action));
 	}
 
+	// The title makes GameManager before any other scene is built; a test that starts on another scene makes it first, as the title would.
 	protected static void Load(string scene)
 	{
+		GameManager.GetIns();
 		Engine.LoadScene(scene);
 		Engine.Frame();
 	}

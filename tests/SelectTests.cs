@@ -200,6 +200,7 @@ public class SelectTests : GameTest
 	{
 		Load("select");
 		Tap("Select/menu/Help");
+		Assert.Equal(GameManager.GetIns().GetTextData(1), Text("Select/help/Label"));
 		string[] pages = new[] { "Next", "Next", "Next", "Pre" }.Select(b => { Tap("Select/help/" + b); return Text("Select/help/Label"); }).ToArray();
 		Assert.Equal(new[] { 2, 3, 1, 3 }.Select(i => GameManager.GetIns().GetTextData(i)), pages);
 		Assert.True(Logged("sound btplay 1"));

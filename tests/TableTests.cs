@@ -112,6 +112,8 @@ public class TableTests : GameTest
 		Assert.False(Active("Table/helpCard"));
 		Tap("Player1/NpcInfo");
 		Assert.Equal(GameManager.GetIns().GetBeautyData(Player(1).BeautyID).m_name, Text("Player1/info/name"));
+		Engine.Run(3);
+		Assert.False(Active("Player1/info"));
 		Tap("Table/menu/Quit");
 		Assert.Equal("select", Application.loadedLevelName);
 		Assert.Equal(2000, BC_Saver.getMoney());
