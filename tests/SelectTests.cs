@@ -81,6 +81,10 @@ public class SelectTests : GameTest
 		Assert.True(Active("Select/Bonus/time"));
 		Assert.StartsWith("Next bonus in 5", Text("Select/Bonus/time"));
 		Assert.True(Get<UISprite>("Select/Bonus").fillAmount < 1);
+		UserData.ForceUpdateBonusTime = true; // as the Menu key sets it: the gauge restarts from the saved time
+		Engine.Run(1);
+		Assert.Equal("Next bonus in 60 s", Text("Select/Bonus/time"));
+		Assert.Equal(0, Get<UISprite>("Select/Bonus").fillAmount);
 		NoErrors();
 	}
 

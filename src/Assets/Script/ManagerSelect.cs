@@ -423,11 +423,13 @@ public class ManagerSelect : MonoBehaviour
             if(UserData.ForceUpdateBonusTime)
             {
                 UserData.ForceUpdateBonusTime = false;
+                leftseconds = (System.DateTime.Now - oldTime).TotalSeconds;
                 time = (int)data.m_bonustimer;
                 if (leftseconds < data.m_bonustimer)
                 {
-                    time = (int)(data.m_bonustimer - leftseconds);
+                    time = (int)leftseconds;
                 }
+                i = 0;
             }
             m_UIbonus.fillAmount = ((float)(time + i)) / data.m_bonustimer;
             m_timeBonus.text = GameManager.GetIns().GetTextData(48, (data.m_bonustimer - time - i).ToString());
