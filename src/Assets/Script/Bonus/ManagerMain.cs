@@ -462,7 +462,7 @@ public class ManagerMain : ManagerBase
                     /*process result every player against the banker*/
                     int perfectWin = ComparePlayerResult();
                     /*winner effect: perfect win,defeat banker...*/
-                    if (perfectWin == UserData.PlayerAmount) /*Perfect win*/
+                    if (perfectWin == UserData.PlayerAmount - 1) /*Perfect win*/
                     {
                         SoundManager.GetIns().PlaySound(SoundType.thunder);
                         iTween.ShakePosition((m_players[UserData.CurBanker] as BCplayer).gameObject,  Vector2.one * 12, 1.0f);
