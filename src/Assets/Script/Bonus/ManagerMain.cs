@@ -553,6 +553,7 @@ public class ManagerMain : ManagerBase
                             yield return new WaitForSeconds(4.0f);
                             BC_Saver.setMoney(BC_Saver.getMoney() + (m_players[0] as BCplayer).Money);
                             Application.LoadLevel("select");
+                            yield break;
                         }
 
                         /*Player Single Game Complete*/

@@ -227,6 +227,7 @@ public class ManagerPlayCombo : ManagerBase {
                         yield return new WaitForSeconds(4.0f);
 
                         Application.LoadLevel("select");
+                        yield break;
                     }
                 }
 
@@ -235,6 +236,7 @@ public class ManagerPlayCombo : ManagerBase {
                     StartCoroutine(ShowSpResult("lose"));
                     yield return new WaitForSeconds(2.0f);
                     Application.LoadLevel("select");
+                    yield break;
                 }
 
                 StartCoroutine(EnterState(State.Ready));
