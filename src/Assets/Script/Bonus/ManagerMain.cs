@@ -565,6 +565,7 @@ public class ManagerMain : ManagerBase
                             yield return new WaitForSeconds(4.0f);
                             BC_Saver.setMoney(BC_Saver.getMoney() + (m_players[0] as BCplayer).Money);
                             Application.LoadLevel("select");
+                            yield break;
                         }
                     }
 
@@ -573,6 +574,7 @@ public class ManagerMain : ManagerBase
                         StartCoroutine(ShowSpResult("lose"));
                         yield return new WaitForSeconds(2.0f);
                         Application.LoadLevel("select");
+                        yield break;
                     }
 
                     WagerClear();
