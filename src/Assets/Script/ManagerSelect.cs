@@ -279,11 +279,11 @@ public class ManagerSelect : MonoBehaviour
             }
             for (int j = 1; j <= 3; ++j)
             {
-                int ix = i * 3 + j;
-                BeautyDataAsset.Data data = GameManager.GetIns().GetBeautyData(ix);
+                int beautyId = i * 3 + j;
+                BeautyDataAsset.Data data = GameManager.GetIns().GetBeautyData(beautyId);
                 if(data != null)
                 {
-                    if (BC_Saver.isUnLockedBeauty(ix) == 1)
+                    if (BC_Saver.isUnLockedBeauty(beautyId) == 1)
                     {
                         t.FindChild(j.ToString()).FindChild("icon").GetComponent<UISprite>().spriteName = "icon"+ data.m_id;
                         t.FindChild(j.ToString()).FindChild("name").GetComponent<UILabel>().text = data.m_name;
@@ -330,8 +330,8 @@ public class ManagerSelect : MonoBehaviour
     public System.Collections.IEnumerator SetYuanbao(int adder)
     {
         UILabel text = m_UImoney.FindChild("yuanbao").GetComponent<UILabel>();
-        int yy = BC_Saver.getYuanbao();
-        BC_Saver.setYuanbao(yy + adder);
+        int yuanbao = BC_Saver.getYuanbao();
+        BC_Saver.setYuanbao(yuanbao + adder);
 
 
 
@@ -350,7 +350,7 @@ public class ManagerSelect : MonoBehaviour
 
         for (int i = 0; i < adder; ++i)
         {
-            text.text = "" + (yy + i);
+            text.text = "" + (yuanbao + i);
             yield return null;
         }
         text.text = "" + BC_Saver.getYuanbao(); ;
@@ -412,22 +412,22 @@ public class ManagerSelect : MonoBehaviour
         System.DateTime oldTime = System.DateTime.FromBinary(BC_Saver.getBonusTime());
         System.DateTime curTime = System.DateTime.Now;
         System.TimeSpan eTime = curTime - oldTime;
-        double leftseconds = eTime.TotalSeconds;
+        double elapsedSeconds = eTime.TotalSeconds;
         int time = (int)data.m_bonustimer;
-        if (leftseconds < data.m_bonustimer)
+        if (elapsedSeconds < data.m_bonustimer)
         {
-            time = (int)leftseconds;
+            time = (int)elapsedSeconds;
         }
         for (int i = 0; i < data.m_bonustimer - time; ++i)
         {
             if(UserData.ForceUpdateBonusTime)
             {
                 UserData.ForceUpdateBonusTime = false;
-                leftseconds = (System.DateTime.Now - oldTime).TotalSeconds;
+                elapsedSeconds = (System.DateTime.Now - oldTime).TotalSeconds;
                 time = (int)data.m_bonustimer;
-                if (leftseconds < data.m_bonustimer)
+                if (elapsedSeconds < data.m_bonustimer)
                 {
-                    time = (int)leftseconds;
+                    time = (int)elapsedSeconds;
                 }
                 i = 0;
             }

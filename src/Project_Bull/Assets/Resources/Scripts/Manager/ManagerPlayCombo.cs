@@ -20,10 +20,10 @@ public class ManagerPlayCombo : ManagerBase {
 
         GameObject cardPrefab = (GameObject)Resources.Load("Prefabs/Card");
         for(int i = 0; i < UserData.PlayerAmount * 5 + 1; ++i) {
-            Transform d = ((GameObject)Instantiate(cardPrefab)).transform;
-            d.parent = m_UIpokerParent;
-            d.localPosition = new Vector3(0, 0, 1000000);
-            m_pokers.Add(d.GetComponent<BCcard>());
+            Transform card = ((GameObject)Instantiate(cardPrefab)).transform;
+            card.parent = m_UIpokerParent;
+            card.localPosition = new Vector3(0, 0, 1000000);
+            m_pokers.Add(card.GetComponent<BCcard>());
         }
         m_playerTip.text = BC_Saver.getCardTip().ToString();
 
