@@ -431,7 +431,7 @@ public class ManagerSelect : MonoBehaviour
                 }
                 i = 0;
             }
-            m_UIbonus.fillAmount = ((float)(time + i)) / data.m_bonustimer;
+            m_UIbonus.fillAmount = (time + i) / data.m_bonustimer;
             m_timeBonus.text = GameManager.GetIns().GetTextData(48, (data.m_bonustimer - time - i).ToString());
             yield return new WaitForSeconds(1.0f);
         }

@@ -19,8 +19,8 @@ public class ManagerTitle : MonoBehaviour
     void Awake()
     {
         UserData.GameStyle = GameStyleDataAsset.Style.Title;
-        GameManager gameMng = GameManager.GetIns();
-        SoundManager soundMng = SoundManager.GetIns();
+        GameManager.GetIns();
+        SoundManager.GetIns();
         m_label.animation.Play();
         m_label.GetComponent<EffectBling>().enabled = false;
         m_bs.gameObject.SetActive(false);

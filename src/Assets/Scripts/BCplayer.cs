@@ -51,7 +51,7 @@ public class BCplayer : MonoBehaviour
 		case 0:
 			if (comboCount == 0 && UserData.ComboCount >= 3)
 			{
-				SoundManager.GetIns().PlayMusic((AudioClip)null);
+				SoundManager.GetIns().PlayMusic(null);
 				SoundManager.GetIns().PlaySound(SoundType.combofail);
 			}
 			break;
@@ -65,7 +65,7 @@ public class BCplayer : MonoBehaviour
 			SoundManager.GetIns().PlayMusic(MusicType.combo6);
 			break;
 		case 9:
-			SoundManager.GetIns().PlayMusic((AudioClip)null);
+			SoundManager.GetIns().PlayMusic(null);
 			SoundManager.GetIns().PlaySound(SoundType.win);
 			break;
 		}

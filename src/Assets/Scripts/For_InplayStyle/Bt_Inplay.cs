@@ -89,7 +89,6 @@ public class Bt_Inplay : MonoBehaviour {
 		case Function.ChangeCardYes:
 			SoundManager.GetIns().PlaySound(SoundType.btplay);
 			GameManager.GetIns().Manager.m_UIchangeCard.gameObject.SetActive(false);
-			GameStyleDataAsset.Data gamestyle = GameManager.GetIns().GetGameStyleData(UserData.GameStyle);
 			GameManager.GetIns().Manager.StartCoroutine(GameManager.GetIns().Manager.ChangeCard());
 			break;
 		case Function.ChangeCardNo:

@@ -387,7 +387,7 @@ public abstract class ManagerBase : MonoBehaviour
 					transform = ((GameObject)UnityEngine.Object.Instantiate(star)).transform;
 					transform.name = "star" + k;
 					transform.parent = this.m_UIresult.FindChild("normal");
-					transform.localPosition = new Vector3((float)(k * 30 - 30), -100f, -5f);
+					transform.localPosition = new Vector3(k * 30 - 30, -100f, -5f);
 				}
 				transform.GetComponent<UISprite>().spriteName = "dt_star" + ((curres <= k) ? 0 : ld.m_levelOdds);
 				transform.GetComponent<UISprite>().MakePixelPerfect();
@@ -443,7 +443,7 @@ public abstract class ManagerBase : MonoBehaviour
 		}
 		else
 		{
-			GameManager.GetIns().ShowSelectFrame(Bt_FrameSelect.EType.Milavia_FiveYuanBuyYuanBaoAndChangeCard, GameManager.GetIns().GetTextData(75, new object[0]));
+			GameManager.GetIns().ShowSelectFrame(Bt_FrameSelect.EType.Milavia_FiveYuanBuyYuanBaoAndChangeCard, GameManager.GetIns().GetTextData(75));
 			yield return new WaitForSeconds(0f);
 		}
 		yield break;
