@@ -381,16 +381,16 @@ public abstract class ManagerBase : MonoBehaviour
 			int k;
 			for (k = 0; k < ld.m_count; k++)
 			{
-				Transform transform = this.m_UIresult.FindChild("normal").FindChild("star" + k);
-				if (transform == null)
+				Transform starTrans = this.m_UIresult.FindChild("normal").FindChild("star" + k);
+				if (starTrans == null)
 				{
-					transform = ((GameObject)UnityEngine.Object.Instantiate(star)).transform;
-					transform.name = "star" + k;
-					transform.parent = this.m_UIresult.FindChild("normal");
-					transform.localPosition = new Vector3(k * 30 - 30, -100f, -5f);
+					starTrans = ((GameObject)UnityEngine.Object.Instantiate(star)).transform;
+					starTrans.name = "star" + k;
+					starTrans.parent = this.m_UIresult.FindChild("normal");
+					starTrans.localPosition = new Vector3(k * 30 - 30, -100f, -5f);
 				}
-				transform.GetComponent<UISprite>().spriteName = "dt_star" + ((curres <= k) ? 0 : ld.m_levelOdds);
-				transform.GetComponent<UISprite>().MakePixelPerfect();
+				starTrans.GetComponent<UISprite>().spriteName = "dt_star" + ((curres <= k) ? 0 : ld.m_levelOdds);
+				starTrans.GetComponent<UISprite>().MakePixelPerfect();
 			}
 			this.m_UIresult.FindChild("normal").FindChild("llv").GetComponent<UILabel>().text = "Lv " + BC_Saver.getLevel();
 			if (amoney != 0)
