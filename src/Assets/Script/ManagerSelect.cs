@@ -283,7 +283,7 @@ public class ManagerSelect : MonoBehaviour
                 BeautyDataAsset.Data data = GameManager.GetIns().GetBeautyData(beautyId);
                 if(data != null)
                 {
-                    if (BC_Saver.isUnLockedBeauty(beautyId) == 1)
+                    if (BC_Saver.isUnLockedBeauty(beautyId) == (int)BC_Saver.ELockBeauty.LOCK_BEAUTY_1)
                     {
                         t.FindChild(j.ToString()).FindChild("icon").GetComponent<UISprite>().spriteName = "icon"+ data.m_id;
                         t.FindChild(j.ToString()).FindChild("name").GetComponent<UILabel>().text = data.m_name;

@@ -302,7 +302,7 @@ public class BCplayer : MonoBehaviour
 				moneyChange.color = UserData.CurBankerGetMoney > 0 ? Color.red : Color.green;
 				moneyChange.animation.Play();
 			}
-			if ((int)this.CardResult < 10)
+			if (this.CardResult < BullResult.Bull10)
 			{
 				UserData.CurBankerGetMoney = 0;
 			}

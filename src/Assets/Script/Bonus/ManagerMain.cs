@@ -389,7 +389,7 @@ public class ManagerMain : ManagerBase
 
             case State.ChangeCard: //change card if needed yes or no
                 m_UIchangeCard.gameObject.SetActive(true);
-                if (UserData.GameStyle == 0)
+                if (UserData.GameStyle == GameStyleDataAsset.Style.Normal1)
                 {
                     m_UIchangeCard.FindChild("tip").FindChild("bg").GetComponent<UISprite>().spriteName = "hplan2";
                     m_UIchangeCard.FindChild("tip").FindChild("bg").GetComponent<UISprite>().MakePixelPerfect();
@@ -615,7 +615,7 @@ public class ManagerMain : ManagerBase
         }
         else
         {
-            if (result0 == 0 || result0 > 9)
+            if (result0 == 0 || result0 > (int)BCplayer.BullResult.Bull9)
             {
                 return 0;
             }
