@@ -6,7 +6,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts the game afresh: a new engine, a new session (UserData), an empty save, the host's own scenes.
+// Each test starts the game afresh: a new engine, fresh static state (UserData), an empty save, the host's own scenes.
 public abstract class GameTest
 {
 	static readonly Action ResetUserData = MakeResetUserData();

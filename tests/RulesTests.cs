@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules the table jobs rest on: hand evaluation, popping cards, comparing to the banker, the bonus, its level-up and its stars.
+// The rules the tables rest on: hand evaluation, popping cards, comparing to the banker, the bonus, its level-up and its stars.
 public class RulesTests : GameTest
 {
 	static ManagerBase Manager { get { return GameManager.GetIns().Manager; } }

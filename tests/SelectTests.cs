@@ -20,7 +20,6 @@ public class SelectTests : GameTest
 		Load("select");
 	}
 
-	// Job 1
 	[Fact]
 	public void Title_start_blinks_fades_and_loads_select()
 	{
@@ -37,7 +36,6 @@ public class SelectTests : GameTest
 		NoErrors();
 	}
 
-	// Job 2
 	[Fact]
 	public void Select_shows_level_purse_unlocks_album_and_greets()
 	{
@@ -61,7 +59,6 @@ public class SelectTests : GameTest
 		NoErrors();
 	}
 
-	// Job 3
 	[Fact]
 	public void Bonus_pays_the_level_row_and_restarts_the_gauge()
 	{
@@ -88,7 +85,6 @@ public class SelectTests : GameTest
 		NoErrors();
 	}
 
-	// Job 4
 	[Fact]
 	public void Game1_pays_the_entry_and_loads_the_table()
 	{
@@ -102,7 +98,6 @@ public class SelectTests : GameTest
 		NoErrors();
 	}
 
-	// Job 5
 	[Theory]
 	[InlineData(4, 10000, "playcommon", GameStyleDataAsset.Style.Normal3, 0)]
 	[InlineData(2, 2999, "playcommon", GameStyleDataAsset.Style.Normal1, 2499)]
@@ -117,7 +112,6 @@ public class SelectTests : GameTest
 		NoErrors();
 	}
 
-	// Job 6
 	[Fact]
 	public void Combo_panel_picks_a_level_and_starts_for_yuanbao()
 	{
@@ -138,7 +132,7 @@ public class SelectTests : GameTest
 		NoErrors();
 	}
 
-	// Job 7, also after a normal table, whose shop handler must be gone
+	// Also after a normal table, whose shop handler must be gone
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
@@ -171,7 +165,6 @@ public class SelectTests : GameTest
 		NoErrors();
 	}
 
-	// Job 8
 	[Fact]
 	public void Album_shows_unlocked_and_sells_locked_beauties()
 	{
@@ -198,7 +191,6 @@ public class SelectTests : GameTest
 		NoErrors();
 	}
 
-	// Job 9
 	[Fact]
 	public void Help_pages_wrap_open_sites_and_escape_closes_panels()
 	{
@@ -222,7 +214,6 @@ public class SelectTests : GameTest
 		NoErrors();
 	}
 
-	// Job 10
 	[Fact]
 	public void Sliders_save_volumes_that_sounds_and_music_use()
 	{
@@ -250,7 +241,6 @@ public class SelectTests : GameTest
 		NoErrors();
 	}
 
-	// Job 16
 	[Theory]
 	[InlineData("title", KeyCode.Escape)]
 	[InlineData("select", KeyCode.Menu)]

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11-15: the normal table and the combo table, played from their scenes.
+// The normal table and the combo table, played from their scenes.
 public class TableTests : GameTest
 {
 	static ManagerBase Manager { get { return GameManager.GetIns().Manager; } }
